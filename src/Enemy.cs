@@ -19,8 +19,6 @@ public class Enemy : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Day is never advanced here, so the force bonuses stay at the day 1 values unless another
-        // script sets this field.
         day = 1;
         enemyRb = GetComponent<Rigidbody>();
         player = GameObject.Find("Player");
@@ -55,6 +53,7 @@ public class Enemy : MonoBehaviour
         }
     }
     void RunAway(){
+        day = spawnManager.dayNum;
         Vector3 lookDirection = (player.transform.position - transform.position).normalized;
         // Read every frame, so the enemy flips between chasing and fleeing the moment the player's
         // flag changes.

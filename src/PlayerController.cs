@@ -57,7 +57,7 @@ public class PlayerController : MonoBehaviour
         // With no input the movement vector is zero and LookRotation returns identity, so the
         // player turns to face the default forward direction when keys are released.
         transform.rotation = Quaternion.LookRotation(movement);
-        transform.Translate(movement * speed * Time.deltaTime);
+        transform.Translate(movement * speed * Time.deltaTime, Space.World);
          //this controls the animationFloat and switches between them depending upon which move key is presssedd
         if (horizontalInput != 0 || verticalInput != 0) {
             playerAnim.SetFloat("Speed_f", 0.5f);
