@@ -16,6 +16,7 @@ public class Enemy : MonoBehaviour
     public AudioClip powerupPickupSound;
     private float powerupDuration = 10f;
     public bool playerPowerup;
+    private Coroutine powerupCooldown, powerupCooldown1;
     // Start is called before the first frame update
     void Start()
     {
@@ -27,10 +28,15 @@ public class Enemy : MonoBehaviour
 
     }
 
+    // FixedUpdate is called once per physics step, so the force does not grow with the frame rate
+    void FixedUpdate()
+    {
+        RunAway();
+    }
+
     // Update is called once per frame
     void Update()
     {
-        RunAway();
         // Clamping runs after the force is added, so the enemy is pulled back inside the same ±20
         // by ±10 area as the player.
         RestrictEnemy();
@@ -93,18 +99,20 @@ public class Enemy : MonoBehaviour
     public void Powerup(){
         //Changes class var
         transform.localScale = new Vector3(5, 5, 5);
-        StartCoroutine(PowerupCooldown());
+        if(powerupCooldown != null) StopCoroutine(powerupCooldown);
+        powerupCooldown = StartCoroutine(PowerupCooldown());
     }
 
     public void Powerup1(){
         //Changes class var
         speed = 15f;
         powerupIndicator1.SetActive(true);
-        StartCoroutine(PowerupCooldown1());
+        if(powerupCooldown1 != null) StopCoroutine(powerupCooldown1);
+        powerupCooldown1 = StartCoroutine(PowerupCooldown1());
     }
    
     /// <summary>
-    /// Overlapping pickups each start their own timer, so the earliest one ends the effect.
+    /// A pickup during the effect stops the earlier timer, so the effect lasts from the latest one.
     /// </summary>
     IEnumerator PowerupCooldown(){
         //Shrinks the enemy back after a certain amt of time

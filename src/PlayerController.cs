@@ -24,6 +24,7 @@ public class PlayerController : MonoBehaviour
     private AudioSource playerAudio;
 
     private Animator playerAnim;
+    private Coroutine powerupCooldown, powerupCooldown1;
     // Start is called before the first frame update
     void Start()
     {
@@ -54,9 +55,10 @@ public class PlayerController : MonoBehaviour
         float horizontalInput = Input.GetAxisRaw("Horizontal");
         float verticalInput = Input.GetAxisRaw("Vertical");
         Vector3 movement = new Vector3(horizontalInput, 0, verticalInput);
-        // With no input the movement vector is zero and LookRotation returns identity, so the
-        // player turns to face the default forward direction when keys are released.
-        transform.rotation = Quaternion.LookRotation(movement);
+        // With no input the player keeps its heading.
+        if (horizontalInput != 0 || verticalInput != 0) {
+            transform.rotation = Quaternion.LookRotation(movement);
+        }
         transform.Translate(movement * speed * Time.deltaTime, Space.World);
          //this controls the animationFloat and switches between them depending upon which move key is presssedd
         if (horizontalInput != 0 || verticalInput != 0) {
@@ -127,8 +129,8 @@ public class PlayerController : MonoBehaviour
         if(other.gameObject.CompareTag("Powerup")){
             playerAudio.PlayOneShot(powerupPickupSound, 1.0f);
             Destroy(other.gameObject);
-            // A pickup while one is active starts a second timer, and the earlier timer still
-            // clears the flag after 5 seconds.
+            // A pickup while one is active stops the earlier timer, so the flag lasts 5 seconds
+            // from the latest pickup.
             Powerup();
         }
         //allows the powerups to be picked up
@@ -163,14 +165,16 @@ public class PlayerController : MonoBehaviour
         //Changes class var
         hasPowerup = true;
         powerupIndicator.SetActive(true);
-        StartCoroutine(PowerupCooldown());
+        if(powerupCooldown != null) StopCoroutine(powerupCooldown);
+        powerupCooldown = StartCoroutine(PowerupCooldown());
     }
     public void Powerup1(){
         //Powerup debuff
         //Changes class var
         speed = 15f;
         powerupIndicator1.SetActive(true);
-        StartCoroutine(PowerupCooldown1());
+        if(powerupCooldown1 != null) StopCoroutine(powerupCooldown1);
+        powerupCooldown1 = StartCoroutine(PowerupCooldown1());
     }
     
     

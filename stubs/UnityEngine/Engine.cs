@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine: the host runs its frames here, with a plain physics step.
+// A stand-in for the Unity engine: the host runs its frames here, with plain physics steps of 0.02 s.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,11 +8,13 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal static double time;
+        internal static double time, fixedTime;
+        const float fixedDeltaTime = 0.02f;
         internal static List<GameObject> destroyed = new List<GameObject>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        // New scripts start, physics moves and touches, scripts update, coroutines go on, destroyed objects leave.
+        // New scripts start; each physics step due runs FixedUpdate, then moves and touches; scripts
+        // update, coroutines go on, destroyed objects leave.
         public static void RunFrame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
@@ -23,7 +25,15 @@ namespace UnityEngine
                 script.started = true;
                 Send(script, "Start");
             }
-            Physics(deltaTime);
+            while (fixedTime + fixedDeltaTime <= time + 1e-6)
+            {
+                fixedTime += fixedDeltaTime;
+                foreach (var script in Scripts())
+                {
+                    Send(script, "FixedUpdate");
+                }
+                Physics(fixedDeltaTime);
+            }
             foreach (var script in Scripts())
             {
                 Send(script, "Update");

@@ -140,9 +140,15 @@ namespace UnityEngine
         internal List<(IEnumerator routine, double wake)> routines = new List<(IEnumerator, double)>();
 
         // Runs to the first yield at once; the frames go on from there.
-        public void StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             Resume(routine);
+            return new Coroutine { routine = routine };
+        }
+
+        public void StopCoroutine(Coroutine coroutine)
+        {
+            routines.RemoveAll(waiting => waiting.routine == coroutine.routine);
         }
 
         internal void Resume(IEnumerator routine)
@@ -160,6 +166,11 @@ namespace UnityEngine
             copy.routines = new List<(IEnumerator, double)>();
             return copy;
         }
+    }
+
+    public class Coroutine
+    {
+        internal IEnumerator routine;
     }
 
     public class WaitForSeconds

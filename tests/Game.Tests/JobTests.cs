@@ -199,6 +199,13 @@ public class JobTests
         var before = Distance();
         Play("wait 1");
         Assert.True(Distance() < before);
+        // The same chase at twice the frame rate.
+        var chased = Enemy.transform.position.ToString();
+        UnityEngine.Random.InitState(1);
+        Program.Load();
+        Play("start", "wait 0.02");
+        for (int frame = 0; frame < 100; frame++) Engine.RunFrame(0.01f);
+        Assert.Equal(chased, Enemy.transform.position.ToString());
         Player.GetComponent<PlayerController>().Powerup();
         before = Distance();
         Play("wait 2");
