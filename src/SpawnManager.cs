@@ -43,9 +43,7 @@ public class SpawnManager : MonoBehaviour
         //Generates a random spawn position of all inside max and min variables
         float spawnPosX =UnityEngine.Random.Range(maxNRX,maxPRX);
         float spawnPosZ = UnityEngine.Random.Range(maxNRZ,maxPRZ);
-        Vector3 randomPos = new Vector3(spawnPosX, 0.5f, spawnPosZ);
-        
-        return randomPos;
+        return new Vector3(spawnPosX, 0.5f, spawnPosZ);
     }
     Vector3 GenerateEnemySpawnPosition(){
         //Generates enemy spawn
@@ -53,8 +51,7 @@ public class SpawnManager : MonoBehaviour
         
         // Enemy always spawns on the far z edge at 9.55, just outside the 9.45 drop range, at a
         // random x.
-        Vector3 EnemyenSpawnPos = new Vector3(spawnPosX, 0.5f, 9.55f);
-        return EnemyenSpawnPos;
+        return new Vector3(spawnPosX, 0.5f, 9.55f);
     }
 
     IEnumerator SpawnRandomDrop(){
