@@ -8,7 +8,7 @@ using Xunit;
 // The scene and the engine's frames are shared by the whole game, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of shared/JOBS.md played through the scene that Play builds, by the same typed commands.
+// Each job of the game played through the scene that Play builds, by the same typed commands.
 public class JobTests
 {
     // Every test starts from a new scene, keys let go and the same random numbers.
